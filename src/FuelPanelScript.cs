@@ -105,9 +105,7 @@ public class FuelPanelScript : MonoBehaviour {
                         add_image.localRotation = Quaternion.Euler (0f, 0f, 120 - SingletonScript.variable_bouquet[130 + SingletonScript.variable_bouquet[120]]);
                         add_fuel = 240 - SingletonScript.variable_bouquet[130 + SingletonScript.variable_bouquet[120]];
                         add_image.GetComponent<Image> ().fillAmount = add_fuel / 360f;
-                        // This branch shows a flat 2 per unit, while the charge above uses
-                        // index-8.
-                        price_text.text = ("-" + add_fuel * 2 + " $").ToString ();
+                        price_text.text = ("-" + add_fuel * (SingletonScript.variable_bouquet[120] - 8) + " $").ToString ();
                     } else {
                         UnderlyingScript.Instance.warning_cash.SetActive (true);
                     }

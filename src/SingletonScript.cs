@@ -86,7 +86,7 @@ public static class SingletonScript
     public static int crossway_index;
     public static int load_area_index;
     public static int trailer_index;
-    public static int direction_index;
+    public static int direction_index = 1;
     public static bool load_area;
 
     // ---------------------------------------------------------

@@ -91,6 +91,12 @@ public class UnitScript : MonoBehaviour
             SingletonScript.variable_wardrobe[151] = 600 * SingletonScript.variable_wardrobe[156];
             SingletonScript.variable_wardrobe[152] = SingletonScript.variable_wardrobe[156];
             SingletonScript.variable_wardrobe[157] = 100;
+
+            // 가이드: each guide shows once
+            for (unit_unit = 0; unit_unit < SingletonScript.guide_value.Length; unit_unit++)
+            {
+                SingletonScript.guide_value[unit_unit] = 1;
+            }
         }
     }
 

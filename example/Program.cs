@@ -1,0 +1,7 @@
+// placeholder until the host lands
+public static class Program
+{
+    public static void Main()
+    {
+    }
+}
