@@ -60,7 +60,7 @@ namespace UnityEngine
             transform = types.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
             Attach(transform);
             Engine.objects.Add(this);
-            foreach (Type type in types.Where(type => type != typeof(RectTransform)))
+            foreach (Type type in types.Where(type => !typeof(Transform).IsAssignableFrom(type)))
             {
                 AddComponent(type);
             }
@@ -75,6 +75,16 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return components.OfType<T>().FirstOrDefault();
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().ToArray();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return components.FirstOrDefault(type.IsInstanceOfType);
         }
 
         public T AddComponent<T>() where T : Component
