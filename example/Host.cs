@@ -73,8 +73,8 @@ public class Host
                 ((IDragHandler)area).OnDrag(new PointerEventData { position = new Vector2(Number(words[1]), Number(words[2])) });
                 break;
             case "pause":
-                Engine.Broadcast("OnApplicationPause", true);
-                Engine.Broadcast("OnApplicationPause", false);
+                Engine.Send("OnApplicationPause", true);
+                Engine.Send("OnApplicationPause", false);
                 break;
             case "quit":
                 Application.Quit();

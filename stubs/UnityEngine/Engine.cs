@@ -140,11 +140,23 @@ namespace UnityEngine
             return behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
 
-        public static void Broadcast(string method_name, params object[] args)
+        private static void Broadcast(string method_name)
         {
             foreach (MonoBehaviour behaviour in behaviours.ToArray())
             {
                 if (behaviour.is_started && IsLive(behaviour))
+                {
+                    Call(behaviour, method_name);
+                }
+            }
+        }
+
+        /// <summary>Sends an application message, such as OnApplicationPause, to every awake script.</summary>
+        public static void Send(string method_name, params object[] args)
+        {
+            foreach (MonoBehaviour behaviour in behaviours.ToArray())
+            {
+                if (behaviour.is_awake && IsLive(behaviour))
                 {
                     Call(behaviour, method_name, args);
                 }
