@@ -75,7 +75,7 @@ public static class Play
     {
         UnityEngine.Purchasing.UnityPurchasing.answers_paid = true;
         Do("UnderlyingScript.OpenPanel store_panel", "StoreScript.ProductID 0");
-        SingletonScript.AddCash(12000 * (last + 1) * (last + 2) / 2);
+        SingletonScript.AddCash(12000 * ((last + 1) * (last + 2) / 2 - 1));
         for (int vehicle = 1; vehicle <= last; vehicle++)
         {
             Do("GarageScript.Next 1", "GarageScript.NextSwitch", "GarageScript.ConfirmBuyTransport");
