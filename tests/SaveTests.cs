@@ -98,4 +98,20 @@ public class SaveTests
         Assert.True(PlayerPrefs.HasKey("WARDROBELOCAL"));
         Assert.False(Directory.Exists(Path.Combine(folder, "savedgames")));
     }
+
+    [Fact]
+    public void LocalSaveOnASceneChangeAfterTenMinutesAndOnPause()
+    {
+        Play.Garage();
+        Play.Road();
+        Assert.False(PlayerPrefs.HasKey("WARDROBELOCAL"));
+        Play.Do("wait 600", "UnderlyingScript.Sceneload Road_1");
+        Assert.True(PlayerPrefs.HasKey("WARDROBELOCAL"));
+
+        SingletonScript.AddCash(5);
+        Play.Do("pause");
+        Play.Restart();
+        Launch();
+        Assert.Equal(5, SingletonScript.variable_wardrobe[150]);
+    }
 }
