@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -93,10 +94,16 @@ public class SaveTests
         GooglePlayGames.PlayGamesPlatform.sign_in_fails = true;
         UnitScript unit = Launch();
         Assert.True(unit.is_completed);
-
+        SingletonScript.variable_wardrobe[150] = 8;
         unit.Save();
-        Assert.True(PlayerPrefs.HasKey("WARDROBELOCAL"));
         Assert.False(Directory.Exists(Path.Combine(folder, "savedgames")));
+
+        Directory.CreateDirectory(Path.Combine(folder, "savedgames"));
+        File.WriteAllText(Path.Combine(folder, "savedgames", "WARDROBECLOUD"), string.Join("|", Enumerable.Repeat(9, 200)), Encoding.ASCII);
+        Play.Restart();
+        GooglePlayGames.PlayGamesPlatform.sign_in_fails = true;
+        Launch();
+        Assert.Equal(8, SingletonScript.variable_wardrobe[150]);
     }
 
     [Fact]

@@ -77,7 +77,7 @@ public class UnderlyingTests
     }
 
     [Fact]
-    public void MusicNeverRepeatsATrackAndThePrizeHasItsMotif()
+    public void MusicNeverRepeatsATrack()
     {
         Garage();
         List<string> tracks = new List<string>();
@@ -91,7 +91,12 @@ public class UnderlyingTests
             Assert.NotEqual(tracks[unit_unit - 1], tracks[unit_unit]);
         }
         Assert.True(new HashSet<string>(tracks).Count > 2);
+    }
 
+    [Fact]
+    public void PrizeSlotPlaysTheMotifAndLeadsBackToTheGarage()
+    {
+        Garage();
         Do("wait 1.1");
         OwnVehicles(12);
         Assert.Contains("scene ScenePrize", Do("GarageScript.NextSwitch", "wait 0.1"));
