@@ -60,7 +60,7 @@ public static class Build
         foreach (FieldInfo field in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             Type type = field.FieldType;
-            if (field.GetValue(script) != null || !(type.IsArray ? type.GetElementType() : type).Namespace.StartsWith("UnityEngine"))
+            if (field.GetValue(script) != null || !((type.IsArray ? type.GetElementType() : type).Namespace ?? "").StartsWith("UnityEngine"))
             {
                 continue;
             }

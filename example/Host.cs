@@ -68,9 +68,9 @@ public class Host
                 Find(words[1]).transform.position = new Vector3(Number(words[2]), Number(words[3]), 0f);
                 break;
             case "drag":
-                MonoBehaviour area = Live().Select(game_object => game_object.GetComponent<MonoBehaviour>()).First(behaviour => behaviour is IDragHandler);
+                IDragHandler area = Live().Select(game_object => game_object.GetComponent<IDragHandler>()).First(handler => handler != null);
                 ((IPointerDownHandler)area).OnPointerDown(new PointerEventData());
-                ((IDragHandler)area).OnDrag(new PointerEventData { position = new Vector2(Number(words[1]), Number(words[2])) });
+                area.OnDrag(new PointerEventData { position = new Vector2(Number(words[1]), Number(words[2])) });
                 break;
             case "pause":
                 Engine.Send("OnApplicationPause", true);
