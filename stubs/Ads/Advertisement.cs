@@ -28,7 +28,7 @@ namespace UnityEngine.Advertisements
 
         public static void Show(string placement_id, ShowOptions options)
         {
-            options.resultCallback?.Invoke(none_ready ? ShowResult.Failed : ShowResult.Finished);
+            options.resultCallback?.Invoke(ShowResult.Finished);
         }
     }
 }
