@@ -73,8 +73,8 @@ public class Host
                 area.OnDrag(new PointerEventData { position = new Vector2(Number(words[1]), Number(words[2])) });
                 break;
             case "pause":
-                Engine.Send("OnApplicationPause", true);
-                Engine.Send("OnApplicationPause", false);
+                Engine.Broadcast(false, "OnApplicationPause", true);
+                Engine.Broadcast(false, "OnApplicationPause", false);
                 break;
             case "quit":
                 Application.Quit();

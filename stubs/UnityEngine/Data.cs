@@ -58,7 +58,7 @@ namespace UnityEngine
         /// <summary>Sends OnApplicationQuit to every script and ends the frame loop.</summary>
         public static void Quit()
         {
-            Engine.Send("OnApplicationQuit");
+            Engine.Broadcast(false, "OnApplicationQuit");
             Engine.is_quit = true;
         }
     }

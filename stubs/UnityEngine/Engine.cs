@@ -91,9 +91,9 @@ namespace UnityEngine
             {
                 fixed_clock += fixed_time;
                 TurnMotors();
-                Broadcast("FixedUpdate");
+                Broadcast(true, "FixedUpdate");
             }
-            Broadcast("Update");
+            Broadcast(true, "Update");
 
             foreach (Routine routine in routines.ToArray())
             {
@@ -140,23 +140,13 @@ namespace UnityEngine
             return behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
 
-        private static void Broadcast(string method_name)
+        /// <summary>Frame messages go to started scripts; application messages, such as
+        /// OnApplicationPause, to every awake one.</summary>
+        public static void Broadcast(bool started_only, string method_name, params object[] args)
         {
             foreach (MonoBehaviour behaviour in behaviours.ToArray())
             {
-                if (behaviour.is_started && IsLive(behaviour))
-                {
-                    Call(behaviour, method_name);
-                }
-            }
-        }
-
-        /// <summary>Sends an application message, such as OnApplicationPause, to every awake script.</summary>
-        public static void Send(string method_name, params object[] args)
-        {
-            foreach (MonoBehaviour behaviour in behaviours.ToArray())
-            {
-                if (behaviour.is_awake && IsLive(behaviour))
+                if ((started_only ? behaviour.is_started : behaviour.is_awake) && IsLive(behaviour))
                 {
                     Call(behaviour, method_name, args);
                 }
