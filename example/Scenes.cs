@@ -127,6 +127,9 @@ public static class Scenes
 
         LoaderScript loader = Add<LoaderScript>("loader", root, false);
         loader.wheel_joint = Many<HingeJoint2D>("loader_wheel", 2, loader.transform);
+        SpringOtherScript[] loader_spring = Many<SpringOtherScript>("loader_spring", 2, loader.transform);
+        loader_spring[0].transform.localPosition = new Vector3(-1.5f, -0.5f, 0f);
+        loader_spring[1].transform.localPosition = new Vector3(1.5f, -0.5f, 0f);
         underlying.loader_script = Fill(loader);
 
         Add<IntercessorScript>("intercessor", root);

@@ -79,8 +79,10 @@ public class RoadTests
         Do("CameraScript.Switch");
         Assert.Equal(0f, wheel.motor.motorSpeed);
         Assert.False(Get<AudioSource>("engine_sound").isPlaying);
-        Do("UnderlyingScript.Sceneload Road_1");
+        Do("move loader_spring_0 3 4", "UnderlyingScript.Sceneload Road_1");
         Assert.False(Find("loader").activeSelf);
+        Do("show loader");
+        Assert.Equal(new Vector3(-1.5f, -0.5f, 0f), Find("loader_spring_0").transform.localPosition);
     }
 
     [Fact]
