@@ -266,23 +266,25 @@ namespace UnityEngine
             }
             else if (target is Component component && component.gameObject.components.Remove(component) && component is MonoBehaviour behaviour)
             {
-                if (behaviour.is_awake)
-                {
-                    Call(behaviour, "OnDestroy");
-                }
-                behaviours.Remove(behaviour);
+                Forget(behaviour);
             }
+        }
+
+        /// <summary>A script that woke hears OnDestroy; then it leaves the frame loop.</summary>
+        private static void Forget(MonoBehaviour behaviour)
+        {
+            if (behaviour.is_awake)
+            {
+                Call(behaviour, "OnDestroy");
+            }
+            behaviours.Remove(behaviour);
         }
 
         private static void DestroyTree(GameObject game_object)
         {
             foreach (MonoBehaviour behaviour in game_object.components.OfType<MonoBehaviour>())
             {
-                if (behaviour.is_awake)
-                {
-                    Call(behaviour, "OnDestroy");
-                }
-                behaviours.Remove(behaviour);
+                Forget(behaviour);
             }
             game_object.is_destroyed = true;
             objects.Remove(game_object);

@@ -84,7 +84,7 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return "(" + x.ToString("0.##") + ", " + y.ToString("0.##") + ")";
+            return ((Vector2)this).ToString();
         }
     }
 
