@@ -109,17 +109,17 @@ public class CameraScript : MonoBehaviour
                 transport_control.SetActive(true);
 
                 SingletonScript.transport_script.IsTarget(true);
+                // A followed cargo vehicle that stays gives up its flag, sound and control.
+                if (is_cargo && cargo_list[target_count - 3] != cargo_cargo) cargo_list[target_count - 3].IsTarget(false);
 
                 target_count = 0;
                 is_cargo = false;
             }
-
-            // Reruns the button check; the vehicle is still in the list here, so the button stays
-            // enabled.
-            OnEnable();        
         }
 
         cargo_list.Remove(cargo_cargo);
+        // Reruns the button check once the vehicle has left the list.
+        if (gameObject.activeInHierarchy) OnEnable();
     } 
 
 

@@ -53,7 +53,7 @@ public class CargoScript : MonoBehaviour
                 SingletonScript.variable_wardrobe[157] = Mathf.Clamp(SingletonScript.variable_wardrobe[157] - worth_value * 2, 10, 100);
                 SingletonScript.CashUpdate();
             }
-            else if (!is_used) 
+            else if (!is_used && is_platform) 
             {
                 unit_unit = 0; while (unit_unit < SingletonScript.cargo_export.Length)
                 {

@@ -146,13 +146,13 @@ public class CargoTransportScript : MonoBehaviour
 
                     unit_unit++; //  Оператор - унарный инкремент
                 }                
+                is_platform = true;
             }
 
             // Parented to the trailer so it moves with it; the springs are reset so the vehicle
             // sits level.
             transform.parent = SingletonScript.trailer_transform;
             InitialSpring();
-            is_platform = true;
         }
     }
 
@@ -160,7 +160,8 @@ public class CargoTransportScript : MonoBehaviour
     {
         if (collision.tag == "tag_platform") //Если соединительная платформа заменена
         {
-            if (SingletonScript.load_area) //Если используются грузовые платформы
+            // Only a counted entry is given back, once.
+            if (is_platform) //Если используются грузовые платформы
             {
                 unit_unit = 0; while (unit_unit < SingletonScript.cargo_export.Length)
                 {

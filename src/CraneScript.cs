@@ -48,8 +48,8 @@ public class CraneScript : MonoBehaviour
 
         horizontal_slider.transform.localPosition = new Vector3(-1f, 6.35f, 0f);
         vertical_slider.transform.localPosition = new Vector3(-0.42f, 2.9f, 0f);
-        // An all-zero quaternion sets the coupler's rotation back.
-        coupler_hinge.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+        // The identity rotation sets the coupler's rotation back.
+        coupler_hinge.transform.localRotation = Quaternion.identity;
 
         gameObject.SetActive(true);
 

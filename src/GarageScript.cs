@@ -361,8 +361,10 @@ public class GarageScript : MonoBehaviour {
             is_switch = false;
             button_back.sprite = map_sprite;
             button_next.gameObject.SetActive (true);
-            // Whichever trailer is on screen when leaving is saved, even if it is not owned.
-            SingletonScript.variable_bouquet[121] = target_target;
+            // The trailer on screen is saved only when it is owned and fits this vehicle's group.
+            if (upgrade_script[SingletonScript.variable_bouquet[120]].trailer_index == target_target / 3 && (target_target < 3 || SingletonScript.variable_wardrobe[165 + 2 * (target_target / 3) + target_target] > 0)) {
+                SingletonScript.variable_bouquet[121] = target_target;
+            }
             transport_set.SetActive (true);
             target_transform = this.transport_set.transform;
             target_target = SingletonScript.variable_bouquet[120];
@@ -389,11 +391,11 @@ public class GarageScript : MonoBehaviour {
                 UnderlyingScript.Instance.warning_cash.SetActive (true);
             }
         } else {
-            // In trailer mode, buying leaves the confirm panel open on success, and Next(0)
-            // refreshes the buttons. Group 0 is never offered for sale, so target_target is at
-            // least 3 here.
+            // In trailer mode, buying closes the confirm panel, and Next(0) refreshes the buttons.
+            // Group 0 is never offered for sale, so target_target is at least 3 here.
             if (target_target < 6) {
                 if (SingletonScript.CheckCash (6000)) {
+                    target_confirm_panel.SetActive (false);
                     SingletonScript.variable_wardrobe[167 + target_target] = 1;
                     Next (0);
                 } else {
@@ -402,6 +404,7 @@ public class GarageScript : MonoBehaviour {
                 }
             } else if (target_target < 9) {
                 if (SingletonScript.CheckCash (10000)) {
+                    target_confirm_panel.SetActive (false);
                     SingletonScript.variable_wardrobe[169 + target_target] = 1;
                     Next (0);
                 } else {
@@ -410,6 +413,7 @@ public class GarageScript : MonoBehaviour {
                 }
             } else if (target_target < 12) {
                 if (SingletonScript.CheckCash (14000)) {
+                    target_confirm_panel.SetActive (false);
                     SingletonScript.variable_wardrobe[171 + target_target] = 1;
                     Next (0);
                 } else {
@@ -418,6 +422,7 @@ public class GarageScript : MonoBehaviour {
                 }
             } else {
                 if (SingletonScript.CheckCash (18000)) {
+                    target_confirm_panel.SetActive (false);
                     SingletonScript.variable_wardrobe[173 + target_target] = 1;
                     Next (0);
                 } else {

@@ -17,10 +17,14 @@ public class ScoreboardScript : MonoBehaviour
 
     private void Awake()
     {
-        // Subscribes in Awake and never unsubscribes, so a destroyed scoreboard stays on the
+        // Subscribes in Awake and unsubscribes in OnDestroy, so a destroyed scoreboard leaves the
         // static event.
         SingletonScript.CashChange += CashChange;
         SingletonScript.CashUpdate();
+    }
+    private void OnDestroy()
+    {
+        SingletonScript.CashChange -= CashChange;
     }
     private void CashChange(int cash, int count, int trust)
     {

@@ -26,6 +26,6 @@ public class SpringScript : MonoBehaviour
         // --- Reset position ------------
         transform.localPosition = start_position;
         // --- Reset rotation ------------
-        transform.localRotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
+        transform.localRotation = Quaternion.identity;
     }
 }

@@ -48,7 +48,7 @@ public class TowScript : MonoBehaviour
 
         // Spawns 22 units right of the truck at height 4, then drives left at motor speed -360.
         transform.position = new Vector3(SingletonScript.transport_script.transform.position.x + 22.0f, 4.0f, 0.0f);
-        transform.rotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
+        transform.rotation = Quaternion.identity;
         coupler_hinge.enabled = false;
 
         Move(-360, 1.4f);

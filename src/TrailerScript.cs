@@ -37,7 +37,7 @@ public class TrailerScript : MonoBehaviour
     }
     public void Preparation()
     {
-        transform.localRotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
+        transform.localRotation = Quaternion.identity;
         transform.position = inital_position;
     }
     private void OnEnable()

@@ -113,7 +113,7 @@ public class TransportScript : MonoBehaviour
     /// </summary>
     public void Preparation()
     {
-        transform.rotation = new Quaternion(0, 0, 0, 0);
+        transform.rotation = Quaternion.identity;
         transform.position = new Vector3(0, inital_position, 0);
     }
 

@@ -51,7 +51,7 @@ public class UnitScript : MonoBehaviour
             SingletonScript.variable_bouquet[2] = 40;
             SingletonScript.variable_bouquet[4] = 40;
             SingletonScript.variable_bouquet[6] = 40;
-            SingletonScript.variable_bouquet[6] = 40;
+            SingletonScript.variable_bouquet[8] = 40;
             SingletonScript.variable_bouquet[51] = 20; // 로더 적재 갯수
 
             // Fuel slots 130 to 144 each start at 240, matching the 130 plus vehicle index lookup

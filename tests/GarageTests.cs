@@ -104,7 +104,7 @@ public class GarageTests
         Assert.False(Shown("target_price"));
 
         Do("GarageScript.BackSwitch");
-        Assert.Equal(trailer, SingletonScript.variable_bouquet[121]);
+        Assert.Equal(0, SingletonScript.variable_bouquet[121]);
         Assert.True(Shown("transport_set"));
         Assert.Equal("map_sprite", Sprite("button_back"));
     }

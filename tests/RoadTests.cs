@@ -101,6 +101,11 @@ public class RoadTests
         Assert.Equal("trailer", Find("cargo_vehicle").transform.parent.name);
         Do("exit cargo_vehicle platform");
         Assert.Equal("road", Find("cargo_vehicle").transform.parent.name);
+        SingletonScript.load_area = true;
+        SingletonScript.cargo_export = new[] { 2 };
+        Do("enter cargo_vehicle platform", "exit cargo_vehicle platform", "exit cargo_vehicle platform");
+        Assert.Equal(40, SingletonScript.variable_bouquet[2]);
+        SingletonScript.load_area = false;
 
         Do("UnderlyingScript.Sceneload Road_1", "wait 1", "CameraScript.Switch");
         Assert.Equal(5, SingletonScript.variable_wardrobe[158]);
@@ -133,7 +138,7 @@ public class RoadTests
         Do("enter cargo_0 platform", "enter cargo_0 platform");
         Assert.Equal(2, SingletonScript.variable_bouquet[0]);
         Assert.Equal("trailer", Find("cargo_0").transform.parent.name);
-        Do("exit cargo_0 platform");
+        Do("exit cargo_0 platform", "exit cargo_0 platform");
         Assert.Equal(3, SingletonScript.variable_bouquet[0]);
         Assert.Equal("road", Find("cargo_0").transform.parent.name);
 
@@ -157,11 +162,14 @@ public class RoadTests
 
         Do("enter crossway cargo_0");
         Assert.False(Shown("map_canvas"));
+        Find("spring_rear").transform.localRotation = Quaternion.Euler(0f, 0f, 30f);
         Do("enter crossway trailer");
         Assert.Equal(2, SingletonScript.crossway_index);
         Assert.True(Shown("map_canvas"));
         Assert.False(Find("switch_button").activeSelf);
         Assert.False(Shown("road"));
+        Do("UnderlyingScript.Sceneload Road_2");
+        Assert.Equal(Quaternion.identity, Find("spring_rear").transform.localRotation);
     }
 
     [Fact]

@@ -48,6 +48,7 @@ public class SaveTests
         Assert.InRange(factor, 3, 9);
         Assert.Equal(600 * factor, SingletonScript.variable_wardrobe[151]);
         Assert.Equal(240, SingletonScript.variable_bouquet[130]);
+        Assert.Equal(40, SingletonScript.variable_bouquet[8]);
         Assert.All(SingletonScript.guide_value, flag => Assert.Equal(1, flag));
 
         SingletonScript.variable_bouquet[130] = 99;

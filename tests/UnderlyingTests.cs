@@ -123,6 +123,12 @@ public class UnderlyingTests
         Assert.Equal("trust_low", Sprite("trust_image"));
         Assert.Equal("600", Text("cash_text"));
         Assert.Equal("1", Text("count_text"));
+
+        UnityEngine.UI.Text cash = Get<UnityEngine.UI.Text>("cash_text");
+        Object.Destroy(Find("scoreboard"));
+        Do("wait 0.1");
+        SingletonScript.AddCash(5);
+        Assert.Equal("600", cash.text);
     }
 
     [Fact]
