@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -179,8 +178,7 @@ public class UnitScript : MonoBehaviour
             ward_array[unit_unit] = SingletonScript.variable_wardrobe[unit_unit].ToString();
         }
 
-        List<string> ward_list = new List<string>(ward_array);
-        return string.Join("|", ward_list.ToArray());
+        return string.Join("|", ward_array);
     }
 
     /// <summary>
@@ -195,8 +193,7 @@ public class UnitScript : MonoBehaviour
             bouquet_array[unit_unit] = SingletonScript.variable_bouquet[unit_unit].ToString();
         }
 
-        List<string> bouquet_list = new List<string>(bouquet_array);
-        string bouquet_string = string.Join("|", bouquet_list.ToArray());
+        string bouquet_string = string.Join("|", bouquet_array);
 
         byte[] bouquet_byte = System.Text.Encoding.UTF8.GetBytes(bouquet_string);
 
