@@ -231,7 +231,7 @@ public class ControlScript : MonoBehaviour
         {
             tow_call_panel.SetActive(true);
             // The price grows with the transport index: index 2 costs 100 + 80 = 180.
-            tow_price.text = (100 + SingletonScript.variable_bouquet[120] * 40 + " $").ToString();
+            tow_price.text = 100 + SingletonScript.variable_bouquet[120] * 40 + " $";
         }
     }
 

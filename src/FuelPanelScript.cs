@@ -44,9 +44,9 @@ public class FuelPanelScript : MonoBehaviour {
                 // Price per unit depends on the vehicle index. Vehicles 0 to 9 cost index+1 per
                 // unit, and vehicle 10 and above cost index-8. For example, vehicle 3 with 150
                 // units shows -600 $.
-                price_text.text = ("-" + add_fuel * (SingletonScript.variable_bouquet[120] + 1) + " $").ToString ();
+                price_text.text = "-" + add_fuel * (SingletonScript.variable_bouquet[120] + 1) + " $";
             } else {
-                price_text.text = ("-" + add_fuel * (SingletonScript.variable_bouquet[120] - 8) + " $").ToString ();
+                price_text.text = "-" + add_fuel * (SingletonScript.variable_bouquet[120] - 8) + " $";
             }
         } else {
             button_add.SetActive (false);
@@ -66,9 +66,9 @@ public class FuelPanelScript : MonoBehaviour {
             add_fuel = Mathf.Clamp (add_fuel + change_fuel * 4, 0, 240 - SingletonScript.variable_bouquet[130 + SingletonScript.variable_bouquet[120]]);
             add_image.GetComponent<Image> ().fillAmount = add_fuel / 360f;
             if (SingletonScript.variable_bouquet[120] < 10) {
-                price_text.text = ("-" + add_fuel * (SingletonScript.variable_bouquet[120] + 1) + " $").ToString ();
+                price_text.text = "-" + add_fuel * (SingletonScript.variable_bouquet[120] + 1) + " $";
             } else {
-                price_text.text = ("-" + add_fuel * (SingletonScript.variable_bouquet[120] - 8) + " $").ToString ();
+                price_text.text = "-" + add_fuel * (SingletonScript.variable_bouquet[120] - 8) + " $";
             }
         }
     }
@@ -89,7 +89,7 @@ public class FuelPanelScript : MonoBehaviour {
                         // which is 0 right after a full top-up.
                         add_fuel = 240 - SingletonScript.variable_bouquet[130 + SingletonScript.variable_bouquet[120]];
                         add_image.GetComponent<Image> ().fillAmount = add_fuel / 360f;
-                        price_text.text = ("-" + add_fuel * (SingletonScript.variable_bouquet[120] + 1) + " $").ToString ();
+                        price_text.text = "-" + add_fuel * (SingletonScript.variable_bouquet[120] + 1) + " $";
                     } else {
                         UnderlyingScript.Instance.warning_cash.SetActive (true);
                     }
@@ -105,7 +105,7 @@ public class FuelPanelScript : MonoBehaviour {
                         add_image.localRotation = Quaternion.Euler (0f, 0f, 120 - SingletonScript.variable_bouquet[130 + SingletonScript.variable_bouquet[120]]);
                         add_fuel = 240 - SingletonScript.variable_bouquet[130 + SingletonScript.variable_bouquet[120]];
                         add_image.GetComponent<Image> ().fillAmount = add_fuel / 360f;
-                        price_text.text = ("-" + add_fuel * (SingletonScript.variable_bouquet[120] - 8) + " $").ToString ();
+                        price_text.text = "-" + add_fuel * (SingletonScript.variable_bouquet[120] - 8) + " $";
                     } else {
                         UnderlyingScript.Instance.warning_cash.SetActive (true);
                     }

@@ -496,7 +496,7 @@ public class GarageScript : MonoBehaviour {
             }
         } else {
             upgrade_confirm_panel.SetActive (true);
-            upgrade_confirm_price.text = ("-" + (800 + (part_num * 100) + (target_target * 300)) + " $").ToString ();
+            upgrade_confirm_price.text = "-" + (800 + (part_num * 100) + (target_target * 300)) + " $";
             // Remembers the part for ConfirmBuyUpgrade. The same field is shared with the driver
             // purchase.
             dummy_unit = part_num;
